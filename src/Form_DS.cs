@@ -38,7 +38,7 @@ namespace SCAN
 
             _FormInstance = this;
             String fullyQualifedPath = this.GetType().Assembly.GetModules()[0].FullyQualifiedName;
-            int lastChar = fullyQualifedPath.LastIndexOf("\\");
+            int lastChar = fullyQualifedPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             AppPath = fullyQualifedPath.Substring(0, lastChar);
 
             //公式运用和巴枪API冲突，禁止使用

@@ -64,8 +64,9 @@ namespace SCAN
 
         private void txtPassword_KeyDown(object sender, KeyEventArgs e)
         {
-            // The key code is compared as its enum name, so only the Return key submits.
-            if (e.KeyCode.ToString() == "Return")
+            // Only the Return key submits. Its enum name differs between runtimes (Mono gives
+            // "Enter"), so the key code itself is compared.
+            if (e.KeyCode == Keys.Return)
                 btnLogin_Click(sender, e);
         }
 
@@ -122,7 +123,7 @@ namespace SCAN
             // declared with only applies before Load runs. The file path constants never read
             // AppPath.
             string filename = this.GetType().Assembly.GetModules()[0].FullyQualifiedName;
-            int idx = filename.LastIndexOf("\\");
+            int idx = filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             AppPath = filename.Substring(0, idx);
             // User and settings loading must run before any scan arrives, because btScanLib_OnScan
             // reads userList without checking it for null.

@@ -198,8 +198,8 @@ namespace SCAN
             string exe = this.GetType().Assembly.GetModules()[0].FullyQualifiedName; //get the full location of the exe file inclusive of the file name
 
             // Example: "\Program Files\SCAN\SCAN.exe" gives "\Program Files\SCAN". A path with no
-            // backslash makes Substring throw.
-            int i = exe.LastIndexOf("\\"); //get the position of the last backslash in the string
+            // directory separator makes Substring throw.
+            int i = exe.LastIndexOf(System.IO.Path.DirectorySeparatorChar); //get the position of the last directory separator in the string
             AppPath = exe.Substring(0, i); //set the program path
 
 

@@ -1,0 +1,5 @@
+namespace SCAN.lib
+{
+    // スキャン結果の通知
+    public delegate void ScanEventHandler(string result);
+}

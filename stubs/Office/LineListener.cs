@@ -1,0 +1,76 @@
+// Stand-in for the label printer and the display: takes each connection, writes each line it
+// receives to the console under its label, and answers "OK".
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Office
+{
+    public class LineListener
+    {
+        private readonly string label;
+        private TcpListener listener;
+
+        /// <summary>Every line received, oldest first.</summary>
+        public readonly List<string> Lines = new List<string>();
+
+        public LineListener(string label)
+        {
+            this.label = label;
+        }
+
+        public void Start(IPAddress ip, int port)
+        {
+            listener = new TcpListener(ip, port);
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    TcpClient client;
+                    try { client = listener.AcceptTcpClient(); }
+                    catch (Exception) { return; }
+                    using (client)
+                    {
+                        try { Serve(client.GetStream()); }
+                        catch (Exception e) { Console.Error.WriteLine(label + ": " + e.Message); }
+                    }
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Stop();
+        }
+
+        // One line ends at "\n" (or when the sender closes); each is answered.
+        private void Serve(NetworkStream stream)
+        {
+            StringBuilder line = new StringBuilder();
+            int b;
+            while ((b = stream.ReadByte()) >= 0)
+            {
+                if (b != '\n')
+                {
+                    line.Append((char)b);
+                    continue;
+                }
+                Receive(line.ToString());
+                line.Length = 0;
+                byte[] answer = Encoding.ASCII.GetBytes("OK");
+                stream.Write(answer, 0, answer.Length);
+            }
+            if (line.Length > 0) Receive(line.ToString());
+        }
+
+        private void Receive(string text)
+        {
+            Console.WriteLine(label + ": " + text);
+            lock (Lines) Lines.Add(text);
+        }
+    }
+}
