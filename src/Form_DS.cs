@@ -538,7 +538,7 @@ namespace SCAN
             if (db <= 0) return;
             // Splits on CR and LF separately, so CRLF input gives an empty entry between lines.
             // Those are dropped by the blank-line check below and do not advance the mode.
-            string[] rows = result.Split(Environment.NewLine.ToCharArray());
+            string[] rows = result.Split(new char[] { '\r', '\n' });
             for (int r = 0; r < rows.Length; r++)
             {
                 string line = rows[r];
