@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
@@ -84,7 +85,7 @@ namespace SCAN.Tests
                     {
                         object[] row = new object[reader.FieldCount];
                         reader.GetValues(row);
-                        rows.Add(row);
+                        rows.Add(row.Select(v => v is int ? (object)Convert.ToInt64(v) : v).ToArray());
                     }
                 }
             }
