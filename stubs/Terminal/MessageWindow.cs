@@ -21,7 +21,7 @@ namespace Microsoft.WindowsCE.Forms
 
         public MessageWindow()
         {
-            IntPtr handle = control.Handle;
+            IntPtr handle = control.Handle; // made now, on this thread
             lock (windows) windows.Add(this);
         }
 
