@@ -5,14 +5,12 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 
 namespace Office
 {
     public class LineListener
     {
         private readonly string label;
-        private TcpListener listener;
 
         /// <summary>Every line received, oldest first.</summary>
         public readonly List<string> Lines = new List<string>();
@@ -24,27 +22,14 @@ namespace Office
 
         public void Start(IPAddress ip, int port)
         {
-            listener = new TcpListener(ip, port);
-            listener.Start();
-            new Thread(() =>
+            Program.Listen(ip, port, client =>
             {
-                while (true)
+                using (client)
                 {
-                    TcpClient client;
-                    try { client = listener.AcceptTcpClient(); }
-                    catch (Exception) { return; }
-                    using (client)
-                    {
-                        try { Serve(client.GetStream()); }
-                        catch (Exception e) { Console.Error.WriteLine(label + ": " + e.Message); }
-                    }
+                    try { Serve(client.GetStream()); }
+                    catch (Exception e) { Console.Error.WriteLine(label + ": " + e.Message); }
                 }
-            }) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
+            });
         }
 
         // One line ends at "\n" (or when the sender closes); each is answered.

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Mono.Data.Sqlite;
 
@@ -24,6 +25,21 @@ namespace Office
             Console.WriteLine("office stand-in ready: database {0}:{1}, {2} {3}:{4}, {5} {6}:{7}",
                 settings[1][1], settings[1][2], settings[2][0], settings[2][1], settings[2][2], settings[3][0], settings[3][1], settings[3][2]);
             Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>Accepts connections on ip:port, each served on a thread of its own.</summary>
+        public static void Listen(IPAddress ip, int port, Action<TcpClient> serve)
+        {
+            TcpListener listener = new TcpListener(ip, port);
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    new Thread(() => serve(client)) { IsBackground = true }.Start();
+                }
+            }) { IsBackground = true }.Start();
         }
 
         /// <summary>Makes the office tables (office.sql beside the program) when db is new.</summary>

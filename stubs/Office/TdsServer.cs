@@ -10,7 +10,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Mono.Data.Sqlite;
 
 namespace Office
@@ -19,7 +18,6 @@ namespace Office
     {
         private const int PacketSize = 4096;
         private readonly string dbPath;
-        private TcpListener listener;
 
         public TdsServer(string dbPath)
         {
@@ -28,23 +26,7 @@ namespace Office
 
         public void Start(IPAddress ip, int port)
         {
-            listener = new TcpListener(ip, port);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    TcpClient client;
-                    try { client = listener.AcceptTcpClient(); }
-                    catch (Exception) { return; }
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
+            Program.Listen(ip, port, Serve);
         }
 
         private void Serve(TcpClient client)

@@ -14,7 +14,7 @@ namespace Microsoft.WindowsCE.Forms
         public IntPtr LParam;
     }
 
-    public class MessageWindow : IDisposable
+    public class MessageWindow
     {
         private static readonly List<MessageWindow> windows = new List<MessageWindow>();
         private readonly System.Windows.Forms.Control control = new System.Windows.Forms.Control();
@@ -46,12 +46,6 @@ namespace Microsoft.WindowsCE.Forms
                 Message m = new Message { HWnd = w.Hwnd, Msg = msg, WParam = wParam, LParam = lParam };
                 w.control.BeginInvoke((Action)(() => w.WndProc(ref m)));
             }
-        }
-
-        public void Dispose()
-        {
-            lock (windows) windows.Remove(this);
-            control.Dispose();
         }
     }
 }
