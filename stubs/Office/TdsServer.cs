@@ -295,7 +295,7 @@ namespace Office
         /// Turns the T-SQL that SCAN sends into SQLite's: SELECT TOP n becomes LIMIT n at the end of
         /// that SELECT, and output INSERTED.x becomes RETURNING x at the end of the statement.
         /// </summary>
-        public static string Translate(string sql)
+        private static string Translate(string sql)
         {
             Regex top = new Regex(@"\bSELECT\s+TOP\s+(\d+)\s+", RegexOptions.IgnoreCase);
             Match m;

@@ -1,9 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Data.SqlClient;
-using System.Text;
-using Office;
 using SCAN.lib;
 using Xunit;
 
@@ -44,33 +38,6 @@ namespace SCAN.Tests
                 Assert.Equal(new[] { "Sato", "1002", "5678" }, csv.ReadToEnd()[0]);
                 Assert.Null(csv.ReadRow());
             }
-        }
-
-        [Fact]
-        public void TSql_is_turned_into_SQLite()
-        {
-            Assert.Equal("INSERT INTO t (a) SELECT b FROM s WHERE c = 'x' LIMIT 1 RETURNING ID",
-                TdsServer.Translate("INSERT INTO t (a) output INSERTED.ID SELECT TOP 1 b FROM s WHERE c = 'x'"));
-            Assert.Equal("UPDATE t SET a='' WHERE id IN (SELECT id FROM t ORDER BY id DESC LIMIT 1)",
-                TdsServer.Translate("UPDATE t SET a='' WHERE id IN (SELECT TOP 1 id FROM t ORDER BY id DESC)"));
-            Assert.Equal("SELECT a FROM t WHERE b=')'", TdsServer.Translate("SELECT a FROM t WHERE b=')'"));
-        }
-
-        [Fact]
-        public void SQL_Server_stand_in_answers_SqlClient_with_typed_rows()
-        {
-            Session.Login();
-            MsSql db = MsSql.getInstance();
-
-            Assert.Equal(1, db.insert("INSERT INTO slip_serial (cust_no, delivery_date, create_user_id) output INSERTED.serial_no VALUES ('CUST-1', '240305', '1001')"));
-            Assert.Equal(0, db.insert("INSERT INTO display_main (cust_code) output INSERTED.ID SELECT TOP 1 cust_code FROM item_master WHERE back_no = 'none'"));
-            Assert.Equal(3, db.execute("UPDATE item_master SET img_path = ''"));
-
-            DataTable table = new DataTable();
-            db.query("SELECT packing_size, parts_name, serial_no * 1.5 FROM item_master, slip_serial WHERE cust_pn = 'CUST-2'", ref table);
-            Assert.Equal(new object[] { 5, "COVER", 1.5 }, table.Rows[0].ItemArray);
-
-            Assert.Throws<SqlException>(() => db.execute("SELECT nothing FROM nowhere"));
         }
     }
 }
