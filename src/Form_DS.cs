@@ -188,12 +188,13 @@ namespace SCAN
                     {
                         logger.Log("read line: " + line);
                         List<string> columns = CsvParser.Parse(line);
+                        // A line with fewer than 9 fields, a blank one included, is skipped.
+                        if (columns.Count < 9) continue;
 
                         //如果收到Delivery date模式的CSV，且日期合法时，以此日期做为Delivery date
                         method = "DELIVERY DATE";
-                        // Columns 6 and 8 are read before any check, so a line with fewer than 9
-                        // fields throws out of the import. A DELIVERY DATE line only changes the
-                        // date used for the data lines after it in the same file.
+                        // A DELIVERY DATE line only changes the date used for the data lines after
+                        // it in the same file.
                         if (columns[6].Contains(method))
                         {
                             logger.Log("delivery date found => " + columns[8]);
@@ -207,11 +208,9 @@ namespace SCAN
                             {
                                 List<string> tokens = Utils.regexPattern(columns[8], pattern);
                                 logger.Log("check date pattern ok. tokens size=" + tokens.Count.ToString());
-                                // Builds YYMMDD from year[2..] + month + day, e.g. "05/03/2024"
-                                // gives "240305". A year shorter than 3 characters throws here,
-                                // and a 1-digit day or month is kept as one digit, so "5/3/2024"
-                                // gives "2435".
-                                delivery_date = string.Format("{0}{1}{2}", tokens[2].Substring(2), tokens[1], tokens[0]);
+                                // Builds YYMMDD from the year's last two digits + month + day, each
+                                // two digits, e.g. "05/03/2024" and "5/3/24" both give "240305".
+                                delivery_date = string.Format("{0:00}{1:00}{2:00}", int.Parse(tokens[2]) % 100, int.Parse(tokens[1]), int.Parse(tokens[0]));
                                 logger.Log("Set delivery date = " + delivery_date);
                             }
                         }
@@ -356,9 +355,9 @@ namespace SCAN
                             bool first = true;
                             foreach (string col in cols)
                             {
-                                // Each value is wrapped in double quotes, but quotes inside a
-                                // value are not escaped.
-                                sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col));
+                                // Each value is wrapped in double quotes, and quotes inside a
+                                // value are doubled.
+                                sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col.Replace("\"", "\"\"")));
                                 first = false;
                             }
                             sw.WriteLine("");
@@ -437,7 +436,7 @@ namespace SCAN
                             bool first = true;
                             foreach (string col in cols)
                             {
-                                sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col));
+                                sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col.Replace("\"", "\"\"")));
                                 first = false;
                             }
                             sw.WriteLine("");
@@ -501,7 +500,7 @@ namespace SCAN
                         bool first = true;
                         foreach (string col in cols)
                         {
-                            sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col));
+                            sw.Write(string.Format("{0}\"{1}\"", first ? "" : ",", col.Replace("\"", "\"\"")));
                             first = false;
                         }
                         sw.WriteLine("");
@@ -563,7 +562,8 @@ namespace SCAN
                         {
                             logger.Log("invalid mode [" + method + "]");
                             // An unknown action ends the whole scan before any data rows are
-                            // written. The database opened above is left open on this path.
+                            // written.
+                            SqliteDb.closeDB();
                             return;
                         }
                         break;
@@ -577,7 +577,7 @@ namespace SCAN
                             logger.Log("check date pattern ok. tokens size=" + tokens.Count.ToString());
                             // Same d/m/y to YYMMDD rule as the CSV import. If the date line does
                             // not match, delivery_date stays empty for every row.
-                            delivery_date = string.Format("{0}{1}{2}", tokens[2].Substring(2), tokens[1], tokens[0]);
+                            delivery_date = string.Format("{0:00}{1:00}{2:00}", int.Parse(tokens[2]) % 100, int.Parse(tokens[1]), int.Parse(tokens[0]));
                             logger.Log("Set delivery date = " + delivery_date);
                         }
                         break;
@@ -586,7 +586,7 @@ namespace SCAN
 
                         //1.必须是数字行
                         //2.必须数量一栏有数据
-                        if (!Utils.isDigit(columns[1])) continue;
+                        if (columns.Count < 9 || !Utils.isDigit(columns[1])) continue;
 
                         int num = 9, sum = 0;
                         for (int i = num; i < columns.Count; i++)

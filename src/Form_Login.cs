@@ -186,9 +186,16 @@ namespace SCAN
                     // must fit in 33 chars (66 bytes). A longer value makes Marshal.Copy throw,
                     // which the catch below shows as an alert.
                     IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(char)) * 33);
-                    byte[] data = Encoding.Unicode.GetBytes(Settings[0][0] + '\0');
-                    Marshal.Copy(data, 0, ptr, data.Length);
-                    Bt.SysLib.Terminal.btSetHandyParameter(2, ptr);
+                    try
+                    {
+                        byte[] data = Encoding.Unicode.GetBytes(_Form_LoginInstance.DevNO + '\0');
+                        Marshal.Copy(data, 0, ptr, data.Length);
+                        Bt.SysLib.Terminal.btSetHandyParameter(2, ptr);
+                    }
+                    finally
+                    {
+                        Marshal.FreeCoTaskMem(ptr);
+                    }
                 }
                 catch (Exception e)
                 {

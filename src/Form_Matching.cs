@@ -124,7 +124,7 @@ namespace SCAN
                         log.Scan_step = ScanStep.ToString();
                         log.Level = TransactionLog.LEVEL.ERROR.ToString();
                         log.Status = TransactionLog.STATUS.Error.ToString();
-                        log.Remark = lblPartsTagError.Text;
+                        log.Remark = lblPartsNotfound.Text;
                         log.Resolve = "check QR code information and service part master list.";
 
                         SqliteDb.execute(log.getInsertSql().ToString());
@@ -369,6 +369,7 @@ namespace SCAN
                                     ScanStep = 2;
                                     break;
                                 case "ng":
+                                    lblStatus2.Text = "NG";
                                     lblStatus2.BackColor = Color.Red;
                                     lblStatus2.ForeColor = Color.White;
                                     ScanStep = 0;
@@ -422,6 +423,9 @@ namespace SCAN
                                     ScanStep = 3;
                                     break;
                             }
+
+                            // check sheet NG: the steps above must not go on
+                            if (lblStatus2.Text.Equals("NG")) ScanStep = 0;
 
                             if (ScanStep == 3)
                             {
@@ -985,6 +989,7 @@ namespace SCAN
                                 catch (Exception e)
                                 {
                                     logger.Log(e.Message + e.StackTrace);
+                                    return;
                                 }
 
                                 // update tag status
@@ -1187,6 +1192,7 @@ namespace SCAN
 
         private void Form_QrMatching_Closed(object sender, EventArgs e)
         {
+            btScanLib.OnScan -= new ScanEventHandler(btScanLib_OnScan);
             Dispose();
         }
 
@@ -1294,6 +1300,7 @@ namespace SCAN
                 catch (Exception ex)
                 {
                     logger.Log(ex.Message + ex.StackTrace);
+                    return;
                 }
 
                 // create unique label serial
@@ -1307,6 +1314,7 @@ namespace SCAN
                 catch (Exception ex)
                 {
                     logger.Log(ex.Message + ex.StackTrace);
+                    return;
                 }
             }
 

@@ -109,6 +109,9 @@ namespace SCAN
             // Text is centred horizontally by its measured width and vertically by the font's
             // point size, an approximation of the line height.
             g.DrawString(strStatus, font, ForeBrush, Bounds.X + ((Bounds.Width - size.Width) / 2), Bounds.Y + ((Bounds.Height - font.Size) / 2));
+            font.Dispose();
+            ForeBrush.Dispose();
+            BackBrush.Dispose();
         }
 
         private void Form_Load(object sender, EventArgs e)

@@ -139,10 +139,9 @@ namespace SCAN
                 {
 
                     // The record must be written before Close, because insertRecordKB reads
-                    // ResKAN, ResQTY and okUser from this form.
-                    insertRecordKB();
-
-                    this.Close();
+                    // ResKAN, ResQTY and okUser from this form. If it is not written, the form
+                    // stays open.
+                    if (insertRecordKB()) this.Close();
                 }
                 else
                 {
@@ -221,14 +220,14 @@ namespace SCAN
         /// <summary>
         /// 判定記録の保存
         /// </summary>
-        private void insertRecordKB()
+        private bool insertRecordKB()
         {
             //DBファイル
             openDB();
             string tableName = "Record_KB";
 
             // If the open failed, dbIdx is 0 or less and the record is not written.
-            if (dbIdx <= 0) return;
+            if (dbIdx <= 0) return false;
 
             // There is no column list, so these 12 values must follow the column order of
             // Record_KB. Date is yyMMdd and time is HHmmss (14:05:09 gives 140509). Each value is
@@ -252,6 +251,7 @@ namespace SCAN
 
             //ファイルクローズ
             closeDB();
+            return res == 0;
         }
         #endregion
 
@@ -266,7 +266,7 @@ namespace SCAN
             int ret = -1;
             int cmdIdx1 = 0;
             int cmdIdx2 = 0;
-            int idx     = Bt.FileLib.SQLite.btSQLiteOpen(new StringBuilder(dbFilePath));
+            int idx     = Bt.FileLib.SQLite.btSQLiteOpen(new StringBuilder(dbFileName));
 
             if (idx <= 0) return ret;
 
@@ -302,6 +302,8 @@ namespace SCAN
                         string tableName = Marshal.PtrToStringUni(buffer);
                         /// テーブル名から一行づつ取得する ///
                         sb = new StringBuilder("SELECT * FROM \"" + tableName.Replace("\"", "\"\"") + "\";");
+                        // 前のテーブルのコマンドを解放する
+                        if (cmdIdx2 > 0) Bt.FileLib.SQLite.btSQLiteCmdDelete(cmdIdx2);
                         cmdIdx2 = Bt.FileLib.SQLite.btSQLiteCmdCreate(idx);
                         if (cmdIdx2 <= 0) return ret;
 
@@ -331,10 +333,10 @@ namespace SCAN
                                     for (int i = 0; i < len; i++)
                                     {
                                         // After the first value, line always holds at least "".
-                                        // Values a and b give "a","b".
+                                        // Values a and b give "a","b"; a quote inside is doubled.
                                         if(line.ToString() != "") line.Append(csvDelim);
                                         Bt.FileLib.SQLite.btSQLiteCmdGetValue(cmdIdx2, i, buffer, 8192);
-                                        line.Append("\"" + Marshal.PtrToStringUni(buffer) + "\"");
+                                        line.Append("\"" + Marshal.PtrToStringUni(buffer).Replace("\"", "\"\"") + "\"");
                                     }
                                     sw.WriteLine(line);
                                 }

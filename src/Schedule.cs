@@ -157,6 +157,7 @@ namespace SCAN
                                                 + Schedule.Column.customer + "=\"" + escapeSql(Customer) + "\","
                                                 + Schedule.Column.seq_no + "=\"" + escapeSql(Seq_no) + "\","
                                                 + Schedule.Column.ctn_no + "=\"" + escapeSql(Ctn_no) + "\","
+                                                + Schedule.Column.zalmerel_no + "=\"" + escapeSql(Zalmerel_no) + "\","
                                                 + Schedule.Column.cust_no + "=\"" + escapeSql(Cust_no) + "\","
                                                 + Schedule.Column.cust_code + "=\"" + escapeSql(Cust_code) + "\","
                                                 + Schedule.Column.pallet_no + "=\"" + escapeSql(Pallet_no) + "\","

@@ -115,14 +115,15 @@ namespace CsvReadWrite
 
                 // カンマか改行か" が含まれていないか？
 
-                if (cell.Contains(NewLine) || cell.Contains(",") || cell.Contains("\""))
+                if (cell.Contains(NewLine) || cell.Contains("\r") || cell.Contains("\n") || cell.Contains(",") || cell.Contains("\""))
                 {
                     // " を "" に置き換える
                     cell = cell.Replace("\"", "\"\"");
                     // " で囲む
                     builder.Append("\"");
                     // Quotes inside the cell are already doubled here. For example, a"b is written
-                    // as "a""b" and 1,2 as "1,2". The test uses the current NewLine value.
+                    // as "a""b" and 1,2 as "1,2". The test uses the current NewLine value and
+                    // also catches a lone CR or LF.
                     builder.Append(cell);
                     builder.Append("\"");
                 }

@@ -41,7 +41,7 @@ namespace SCAN.lib
         {
             var bytes = System.Text.Encoding.Unicode.GetBytes(data.ToString());
             var fileStream = new System.IO.MemoryStream(bytes);
-            stream = new StreamReader(fileStream);
+            stream = new StreamReader(fileStream, System.Text.Encoding.Unicode);
         }
 
 

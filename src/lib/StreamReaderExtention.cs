@@ -20,10 +20,11 @@ namespace SCAN.lib
                 previous.Append(c);
 
                 // previous holds the characters read so far that still match the start of
-                // delimiter. On a mismatch it is emptied.
+                // delimiter. On a mismatch its leading characters are dropped until the rest
+                // matches again, so "\r\r\n" still ends at "\r\n".
                 if (!delimiter.StartsWith(previous.ToString()))
                 {
-                    previous = new StringBuilder();
+                    while (!delimiter.StartsWith(previous.ToString())) previous.Remove(0, 1);
                 }
                 else
                 {

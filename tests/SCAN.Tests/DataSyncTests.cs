@@ -40,7 +40,8 @@ namespace SCAN.Tests
             Directory.CreateDirectory(Session.App + "in");
             File.WriteAllLines(Session.App + "in/order1.csv", new[]
             {
-                ",,,,,,DELIVERY DATE,,05/03/2024",
+                ",,,,,,DELIVERY DATE,,5/3/24",
+                "",
                 "#,No,CTN,ZALMEREL,PRIDETIX,CUST,CODE,PALLET,BACK,Q1",
                 "x,1,2,ZM-1001,12345-678,CUST-1,C001,P1,B01,4,,6",
                 "x,3,4,ZM-1002,23456-789,CUST-2,C001,P1,B02,0,",
@@ -86,6 +87,7 @@ namespace SCAN.Tests
             ErrorForm dialog = (ErrorForm)Ui.WaitForm(f => f is ErrorForm);
             string[] shown = Ui.Run(() => new[] { dialog.Text, Ui.Get<Label>(dialog, "lblMessage").Text });
             Ui.Run(() => Ui.Get<Button>(dialog, "btnOK").PerformClick());
+            Ui.Run(() => { }); // the scan handler goes on once the dialog's loop ends
             return shown;
         }
 
@@ -98,8 +100,8 @@ namespace SCAN.Tests
             Assert.Equal(new[] { "Successfully", "total process 1 records." }, ScanSheet("sheet1\r\nadd\r\n05/03/2024\r\n" + row + "10\r\nx,No,,,,,,,,1\r\n"));
             Assert.Equal(new object[] { "240305", 10L, "sheet1" }, Session.Query(Session.Db, "SELECT shipping_date, qty, filename FROM Schedule").Single());
 
-            ScanSheet("sheet1\nUPDATE\n05/03/2024\n" + row + "3,4");
-            Assert.Equal(7L, Session.Scalar(Session.Db, "SELECT qty FROM Schedule"));
+            ScanSheet("sheet1\nUPDATE\n5/3/24\n" + row.Replace("ZM-1001", "ZM-1009") + "3,4");
+            Assert.Equal(new object[] { 7L, "ZM-1009" }, Session.Query(Session.Db, "SELECT qty, zalmerel_no FROM Schedule").Single());
 
             // an unknown action changes nothing and shows no dialog
             Ui.Scan("sheet1\nremove\n05/03/2024\n" + row + "1");

@@ -116,8 +116,8 @@ namespace SCAN.Tests
             AssertLocked("Item master not found!");
             Assert.Equal("Item master not found!", Session.Scalar(Session.OfficeDb, "SELECT ng_title FROM display_control"));
 
-            Assert.Equal(new[] { "Parts not found!", "Item master not found!" },
-                Session.Query(Session.Db, "SELECT remark FROM TransactionLog WHERE level='ERROR' AND status='Error' ORDER BY id").Skip(1).Select(r => (string)r[0]));
+            Assert.Equal(new[] { "Invalid parts tag!", "Parts not found!", "Item master not found!" },
+                Session.Query(Session.Db, "SELECT remark FROM TransactionLog WHERE level='ERROR' AND status='Error' ORDER BY id").Select(r => (string)r[0]));
             Assert.Equal(0, Ui.Run(() => Ui.Get<int>(matching, "ScanStep")));
 
             // step 1 takes only the id given back for display_main
@@ -126,6 +126,19 @@ namespace SCAN.Tests
             Form box = Ui.WaitForm(f => f.Text == "Error"); // "Invalid scan data, please try again later."
             Ui.Run(() => box.Close());
             Assert.Equal(1, Ui.Run(() => Ui.Get<int>(matching, "ScanStep")));
+        }
+
+        [Fact]
+        public void An_NG_check_sheet_stops_the_matching()
+        {
+            Form_Matching matching = Open();
+            Session.Exec(Session.Db, "UPDATE Schedule SET status2='NG' WHERE id=1");
+
+            Ui.Scan(Tag);
+            Ui.Scan("1");
+            Assert.Equal("NG", Text(matching, "lblStatus2"));
+            Assert.Equal(0, Ui.Run(() => Ui.Get<int>(matching, "ScanStep")));
+            Assert.Equal("NG", Session.Scalar(Session.OfficeDb, "SELECT check_sheet_status FROM display_matching"));
         }
 
         [Fact]
@@ -153,6 +166,9 @@ namespace SCAN.Tests
             Ui.Scan(Tag);
             Session.Exec(Session.OfficeDb, "INSERT INTO slip_serial (cust_no, delivery_date, status) VALUES ('CUST-1', '" + Session.Today + "', 2), ('CUST-1', '" + Session.Today + "', 0);");
 
+            // a serial that is not a number is not counted
+            Ui.Scan("CUST-1 10 AB");
+            Assert.Equal("", Text(matching, "txtCustQtyAct"));
             Ui.Scan("CUST-1 10 5");
             AssertLocked("Slip serial number not found!");
             Ui.Scan("CUST-1 10 1");

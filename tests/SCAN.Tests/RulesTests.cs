@@ -38,6 +38,29 @@ namespace SCAN.Tests
                 Assert.Equal(new[] { "Sato", "1002", "5678" }, csv.ReadToEnd()[0]);
                 Assert.Null(csv.ReadRow());
             }
+            using (CsvReader csv = new CsvReader(new System.Text.StringBuilder("Sato,1002")))
+            {
+                Assert.Equal("Sato|1002", string.Join("|", csv.ReadRow()));
+            }
+        }
+
+        [Fact]
+        public void Csv_rows_quote_line_breaks_and_lines_end_at_the_delimiter()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            using (CsvReadWrite.CsvWriter csv = new CsvReadWrite.CsvWriter(file))
+            {
+                csv.NewLine = "\r\n";
+                csv.WriteRow(new System.Collections.Generic.List<string> { "a\nb", "c\rd", "e" });
+            }
+            Assert.Equal("\"a\nb\",\"c\rd\",e\r\n", System.IO.File.ReadAllText(file));
+
+            System.IO.File.WriteAllText(file, "a\r\r\nbc");
+            using (System.IO.StreamReader reader = new System.IO.StreamReader(file))
+            {
+                Assert.Equal("a\r", reader.ReadLine("\r\n"));
+                Assert.Equal("bc", reader.ReadLine("\r\n"));
+            }
         }
     }
 }

@@ -42,7 +42,7 @@ namespace SCAN.Tests
         /// <summary>Lays out the terminal anew and empties the office's working tables.</summary>
         public static void Reset()
         {
-            // a handle left open (a scanned sheet with an unknown action leaves one) would keep the old file
+            // a handle left open would keep the old file
             SqliteDb.closeDB();
             if (Directory.Exists("/FlashDisk")) Directory.Delete("/FlashDisk", true);
             Directory.CreateDirectory(App);
