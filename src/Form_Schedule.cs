@@ -34,47 +34,47 @@ namespace SCAN
             dataGrid.ColumnHeadersVisible = true;
             dataGrid.RowHeadersVisible = false;
 
-            DataGridTableStyle ts1 = new DataGridTableStyle();
+            DataGridTableStyle tableStyle = new DataGridTableStyle();
             // The style's MappingName must equal the bound list's type name or the grid ignores
             // these column styles; it has to stay in step with the list type set as DataSource in
             // queryRecord.
-            ts1.MappingName = new List<ScheduleDisplay>().GetType().Name;
+            tableStyle.MappingName = new List<ScheduleDisplay>().GetType().Name;
 
             DataGridTextBoxColumn colNo = new DataGridTextBoxColumn();
             colNo.Width = 38;
             colNo.MappingName = "No";
             colNo.HeaderText = "No.";
-            ts1.GridColumnStyles.Add(colNo);
+            tableStyle.GridColumnStyles.Add(colNo);
 
-            DataGridTextBoxColumn colMaterial = new DataGridTextBoxColumn();
-            colMaterial.Width = 135;
-            colMaterial.MappingName = "Cust_no";
-            colMaterial.HeaderText = "P/NO";
-            ts1.GridColumnStyles.Add(colMaterial);
+            DataGridTextBoxColumn colCustNo = new DataGridTextBoxColumn();
+            colCustNo.Width = 135;
+            colCustNo.MappingName = "Cust_no";
+            colCustNo.HeaderText = "P/NO";
+            tableStyle.GridColumnStyles.Add(colCustNo);
 
-            DataGridTextBoxColumn colMaterial1 = new DataGridTextBoxColumn();
-            colMaterial1.Width = 135;
-            colMaterial1.MappingName = "Pridetix_no";
-            colMaterial1.HeaderText = "PRIDETIX NO";
-            ts1.GridColumnStyles.Add(colMaterial1);
+            DataGridTextBoxColumn colPridetixNo = new DataGridTextBoxColumn();
+            colPridetixNo.Width = 135;
+            colPridetixNo.MappingName = "Pridetix_no";
+            colPridetixNo.HeaderText = "PRIDETIX NO";
+            tableStyle.GridColumnStyles.Add(colPridetixNo);
 
-            DataGridTextBoxColumn colMaterial2 = new DataGridTextBoxColumn();
-            colMaterial2.Width = 50;
-            colMaterial2.MappingName = "Qty";
-            colMaterial2.HeaderText = "Qty";
-            ts1.GridColumnStyles.Add(colMaterial2);
+            DataGridTextBoxColumn colQty = new DataGridTextBoxColumn();
+            colQty.Width = 50;
+            colQty.MappingName = "Qty";
+            colQty.HeaderText = "Qty";
+            tableStyle.GridColumnStyles.Add(colQty);
 
-            DataGridTextBoxColumnStyle colMaterial3 = new DataGridTextBoxColumnStyle
+            DataGridTextBoxColumnStyle colStatus = new DataGridTextBoxColumnStyle
             {
                 Width = 110,
                 MappingName = "Status",
                 HeaderText = "  STATUS",
             };
-            colMaterial3.OnPaint += tbcStatus_OnPaint;
-            ts1.GridColumnStyles.Add(colMaterial3);
+            colStatus.OnPaint += tbcStatus_OnPaint;
+            tableStyle.GridColumnStyles.Add(colStatus);
 
             dataGrid.TableStyles.Clear();
-            dataGrid.TableStyles.Add(ts1);
+            dataGrid.TableStyles.Add(tableStyle);
         }
 
         /// <summary>
