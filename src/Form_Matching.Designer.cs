@@ -420,7 +420,7 @@ namespace SCAN
             this.Name = "Form_Matching";
             this.TopMost = true;
             this.Load += new System.EventHandler(this.Form_Load);
-            this.Closed += new System.EventHandler(this.Form_QrMatching_Closed);
+            this.Closed += new System.EventHandler(this.Form_Matching_Closed);
             this.ResumeLayout(false);
         }
 

@@ -434,9 +434,7 @@ namespace SCAN
                                 // reenqueue label no
                                 try
                                 {
-                                    MsSql dbMacTo = MsSql.getInstance();
-
-                                    dbMacTo.execute(@"UPDATE slip_serial SET status = 0 WHERE status=1 
+                                    MsSql.getInstance().execute(@"UPDATE slip_serial SET status = 0 WHERE status=1 
                                         AND cust_no = '" + schedule.Cust_no + @"'
                                         AND delivery_date = '" + schedule.Shipping_date + @"'");
                                 }
@@ -816,9 +814,9 @@ namespace SCAN
 
                         // validate customer no
                         string str_cust_no = Regex.Replace(regexParse[0], @"[\-\._]", "");
-                        string str_cs_no = Regex.Replace(schedule.Cust_no, @"[\-\._]", "");
+                        string str_schedule_cust_no = Regex.Replace(schedule.Cust_no, @"[\-\._]", "");
 
-                    if (!str_cust_no.Equals(str_cs_no))
+                    if (!str_cust_no.Equals(str_schedule_cust_no))
                         {
                             BtSysLib.vibrateOn(100, 1);
                             BtSysLib.buzzerOn(400, 1);
@@ -1190,7 +1188,7 @@ namespace SCAN
             btScanLib.Enable();
         }
 
-        private void Form_QrMatching_Closed(object sender, EventArgs e)
+        private void Form_Matching_Closed(object sender, EventArgs e)
         {
             btScanLib.OnScan -= new ScanEventHandler(btScanLib_OnScan);
             Dispose();
@@ -1225,7 +1223,7 @@ namespace SCAN
 
             logger.Log(strsql);
 
-            int ret = SqliteDb.execute(strsql);
+            SqliteDb.execute(strsql);
 
             // update label as used label
             strsql = "UPDATE slip_serial SET status=2 WHERE cust_no='" + schedule.Cust_no + "' AND delivery_date='" + schedule.Shipping_date + "' AND status=1";
