@@ -222,8 +222,8 @@ namespace SCAN
 
                             // Qty is the sum of every column from index 9 on. Cells that do not
                             // parse as int add nothing, so blank quantity cells are allowed.
-                            int num = 9, sum = 0;
-                            for (int i = num; i < columns.Count; i++)
+                            int sum = 0;
+                            for (int i = 9; i < columns.Count; i++)
                             {
                                 try
                                 {
@@ -236,22 +236,22 @@ namespace SCAN
                             // A row with no quantity in total is not a shipment line and is
                             // skipped.
                             if (sum == 0) continue;
-                            Schedule log = new Schedule(Form_Login._Form_LoginInstance.userName, filename);
-                            log.Shipping_date = delivery_date;
-                            log.Customer = "CK" + columns[5].Trim();
-                            log.Seq_no = columns[1].Trim();
-                            log.Ctn_no = columns[2].Trim();
-                            log.Zalmerel_no = columns[3].Trim();
-                            log.Pridetix_no = columns[4].Trim();
-                            log.Cust_no = columns[5].Trim();
-                            log.Cust_code = columns[6].Trim();
-                            log.Pallet_no = columns[7].Trim();
-                            log.Back_no = columns[8].Trim();
-                            log.Qty = sum;
+                            Schedule schedule = new Schedule(Form_Login._Form_LoginInstance.userName, filename);
+                            schedule.Shipping_date = delivery_date;
+                            schedule.Customer = "CK" + columns[5].Trim();
+                            schedule.Seq_no = columns[1].Trim();
+                            schedule.Ctn_no = columns[2].Trim();
+                            schedule.Zalmerel_no = columns[3].Trim();
+                            schedule.Pridetix_no = columns[4].Trim();
+                            schedule.Cust_no = columns[5].Trim();
+                            schedule.Cust_code = columns[6].Trim();
+                            schedule.Pallet_no = columns[7].Trim();
+                            schedule.Back_no = columns[8].Trim();
+                            schedule.Qty = sum;
 
-                            StringBuilder sql = log.getInsertSql();
+                            StringBuilder sql = schedule.getInsertSql();
                             logger.Log(sql.ToString());
-                            int res = Bt.FileLib.SQLite.btSQLiteExecute(db, sql);
+                            Bt.FileLib.SQLite.btSQLiteExecute(db, sql);
                             process_record++;
                         }
                     }
@@ -526,7 +526,7 @@ namespace SCAN
 
         private void btScanLib_OnScan(string result)
         {
-            String cvsFile = "";
+            String csvFile = "";
             String method = "";
             String delivery_date = "";
             int mode = 0;
@@ -553,7 +553,7 @@ namespace SCAN
                 switch (mode)
                 {
                     case 0:
-                        cvsFile = line.Trim();
+                        csvFile = line.Trim();
                         break;
                     case 1:
                         method = line.ToLower();
@@ -588,8 +588,8 @@ namespace SCAN
                         //2.必须数量一栏有数据
                         if (columns.Count < 9 || !Utils.isDigit(columns[1])) continue;
 
-                        int num = 9, sum = 0;
-                        for (int i = num; i < columns.Count; i++)
+                        int sum = 0;
+                        for (int i = 9; i < columns.Count; i++)
                         {
                             try
                             {
@@ -600,30 +600,30 @@ namespace SCAN
                             }
                         }
                         if (sum == 0) continue;
-                        Schedule log = new Schedule(Form_Login._Form_LoginInstance.userName, cvsFile);
-                        log.Shipping_date = delivery_date;
-                        log.Customer = "CK" + columns[5].Trim();
-                        log.Seq_no = columns[1].Trim();
-                        log.Ctn_no = columns[2].Trim();
-                        log.Zalmerel_no = columns[3].Trim();
-                        log.Pridetix_no = columns[4].Trim();
-                        log.Cust_no = columns[5].Trim();
-                        log.Cust_code = columns[6].Trim();
-                        log.Pallet_no = columns[7].Trim();
-                        log.Back_no = columns[8].Trim();
-                        log.Qty = sum;
+                        Schedule schedule = new Schedule(Form_Login._Form_LoginInstance.userName, csvFile);
+                        schedule.Shipping_date = delivery_date;
+                        schedule.Customer = "CK" + columns[5].Trim();
+                        schedule.Seq_no = columns[1].Trim();
+                        schedule.Ctn_no = columns[2].Trim();
+                        schedule.Zalmerel_no = columns[3].Trim();
+                        schedule.Pridetix_no = columns[4].Trim();
+                        schedule.Cust_no = columns[5].Trim();
+                        schedule.Cust_code = columns[6].Trim();
+                        schedule.Pallet_no = columns[7].Trim();
+                        schedule.Back_no = columns[8].Trim();
+                        schedule.Qty = sum;
 
                         StringBuilder sql;
                         switch (method)
                         {
                             case "add":
-                                sql = log.getInsertSql();
+                                sql = schedule.getInsertSql();
                                 break;
                             case "update":
-                                sql = log.getUpdateSql();
+                                sql = schedule.getUpdateSql();
                                 break;
                             case "cancel":
-                                sql = log.getDeleteSql();
+                                sql = schedule.getDeleteSql();
                                 break;
                             default:
                                 //invalid sql.
@@ -631,7 +631,7 @@ namespace SCAN
                                 return;
                         }
                         logger.Log(sql.ToString());
-                        int res = Bt.FileLib.SQLite.btSQLiteExecute(db, sql);
+                        Bt.FileLib.SQLite.btSQLiteExecute(db, sql);
                         process_record++;
                         break;
                 }
