@@ -92,11 +92,9 @@ namespace SCAN
         {
 
             //for QVGA Start
-            Rectangle r_Rec = Screen.PrimaryScreen.Bounds;
-
             // Only a screen 240 pixels wide is passed to VGAtoQVGA. Other widths keep the designer
             // layout.
-            if (r_Rec.Width == 240)
+            if (Screen.PrimaryScreen.Bounds.Width == 240)
                 resolution.ScreenSize.VGAtoQVGA(this);
             // The designer leaves these three properties at their default of true, so each flip
             // turns them off.
@@ -105,13 +103,12 @@ namespace SCAN
             this.ControlBox = !ControlBox;
 
 
-            System.Windows.Forms.ComboBox cBox = comboBox1;
-            cBox.Items.Clear();
+            comboBox1.Items.Clear();
             // Items are added in mngList order, so SelectedIndex at OK points back to the same
             // entry. Entry [0] is the name and [1] the password, each with "\r" stripped.
             for (int a = 0; a < Form_Login._Form_LoginInstance.mngList.Count; a++)
             {
-                cBox.Items.Add(Form_Login._Form_LoginInstance.mngList[a][0].Replace("\r",""));
+                comboBox1.Items.Add(Form_Login._Form_LoginInstance.mngList[a][0].Replace("\r",""));
             }
 
             ResKAN.Text = K_OK;
@@ -130,12 +127,12 @@ namespace SCAN
             {
                 // With no name selected, SelectedIndex is -1 and the indexing throws. The catch
                 // below then ends the click with the form still open.
-                string lst = Form_Login._Form_LoginInstance.mngList[comboBox1.SelectedIndex][1].Replace("\r","");
+                string mngPassword = Form_Login._Form_LoginInstance.mngList[comboBox1.SelectedIndex][1].Replace("\r","");
                 // okUser is the chosen manager's name, which is stored beside the logged-in user
                 // and may differ from it.
                 okUser = Form_Login._Form_LoginInstance.mngList[comboBox1.SelectedIndex][0].Replace("\r","");
 
-                if (lst == textBox1.Text)
+                if (mngPassword == textBox1.Text)
                 {
 
                     // The record must be written before Close, because insertRecordKB reads

@@ -88,7 +88,7 @@ namespace SCAN
             this.Photo_close.Size = new System.Drawing.Size(226, 66);
             this.Photo_close.TabIndex = 17;
             this.Photo_close.Text = "OK";
-            this.Photo_close.Click += new System.EventHandler(this.button3_Click_1);
+            this.Photo_close.Click += new System.EventHandler(this.Photo_close_Click);
             // 
             // Photo
             // 
@@ -149,7 +149,7 @@ namespace SCAN
         }
 
         //OK ボタン クリック
-        private void button3_Click_1(object sender, EventArgs e)
+        private void Photo_close_Click(object sender, EventArgs e)
         {
             // Wired to Photo_close in InitializeComponent.
             base.Close();
